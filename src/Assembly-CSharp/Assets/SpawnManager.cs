@@ -51,6 +51,7 @@ public class SpawnManager : MonoBehaviour
         playerMovementScript.gameOver = false;
         Destroy(platform);
         platform = Instantiate(platformPrefab);
+        decayingPlatformsScript = platform.GetComponent<DecayingPlatforms>();
         platform.transform.position = platformPosition;
         player.transform.position = playerStartPosition;
         player.SetActive(true);
