@@ -19,6 +19,7 @@ public static class Input
     internal static HashSet<KeyCode> now = [], before = [];
     public static bool GetKey(KeyCode key) => now.Contains(key);
     public static bool GetKeyDown(KeyCode key) => now.Contains(key) && !before.Contains(key);
+    public static bool GetKeyUp(KeyCode key) => !now.Contains(key) && before.Contains(key);
     public static float GetAxis(string axis) => (GetKey(KeyCode.D) ? 1 : 0) - (GetKey(KeyCode.A) ? 1 : 0);
 }
 public static class Time { public const float deltaTime = 0.02f; public static float time { get; internal set; } }
@@ -95,6 +96,7 @@ public static class Scene
 {
     public static List<GameObject> objects = [];
     internal static List<GameObject> destroyed = [];
+    static HashSet<(GameObject, GameObject)> touching = [];
     static List<(MonoBehaviour owner, IEnumerator routine, float due)> coroutines = [];
     static IEnumerable<GameObject> Tree(GameObject g) => g.transform.children.SelectMany(t => Tree(t.gameObject)).Prepend(g);
     static IEnumerable<MonoBehaviour> Scripts(IEnumerable<GameObject> all) => all.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
@@ -123,9 +125,9 @@ public static class Scene
             foreach (var o in active.Where(o => o != body && o.components.OfType<BoxCollider2D>().Any(c => c.enabled)))
             {
                 var (p, q) = (body.transform.position, o.transform.position);
-                if (Math.Abs(p.x - q.x) > 1 || Math.Abs(p.y - q.y) > 1) continue;
+                if (Math.Abs(p.x - q.x) > 1 || Math.Abs(p.y - q.y) > 1) { touching.Remove((body, o)); continue; }
                 if (rb.velocity.y <= 0 && q.y < p.y) (body.transform.position.y, rb.velocity.y) = (q.y + 1, 0);
-                foreach (var s in Scripts([body])) s.Call("OnCollisionEnter2D", new Collision2D(o));
+                if (touching.Add((body, o))) foreach (var s in Scripts([body])) s.Call("OnCollisionEnter2D", new Collision2D(o));
             }
         }
         foreach (var s in Scripts(objects.Where(o => o.activeSelf))) s.Call("Update");

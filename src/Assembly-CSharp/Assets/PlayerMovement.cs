@@ -45,6 +45,10 @@ public class PlayerMovement : MonoBehaviour
                 isCrouching = true;
                 ChangeSpriteAndCollider();
             }
+            else if (Input.GetKeyUp(KeyCode.LeftControl) || Input.GetKeyUp(KeyCode.S))
+            {
+                ChangeSpriteAndCollider();
+            }
         }
         if (transform.position.y < bottomBound)
         {
