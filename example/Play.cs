@@ -45,5 +45,5 @@ while (Console.ReadLine() is { } line)
     KeyCode[] keys = parts[0] == "-" ? [] : [.. parts[0].Split('+').Select(Enum.Parse<KeyCode>)];
     for (int i = int.Parse(parts[1]); i > 0; i--) Scene.Frame(keys);
     var (p, platform) = (player.transform.position, GameObject.Find("Platform"));
-    Console.WriteLine(FormattableString.Invariant($"player=({p.x:F2}, {p.y:F2}) sprite={spriteRenderer.sprite?.name} gameOver={movement.gameOver} tiles={platform.transform.childCount} won={platform.GetComponent<DecayingPlatforms>().eyeWin} circles={Scene.objects.Count(o => o.CompareTag("CircleofDoom"))} background={background.transform.position.y:F2}"));
+    Console.WriteLine(FormattableString.Invariant($"player=({p.x:F2}, {p.y:F2}) sprite={spriteRenderer.sprite?.name} gameOver={movement.gameOver} tiles={platform.transform.childCount} won={platform.GetComponent<DecayingPlatforms>().hasWon} circles={Scene.objects.Count(o => o.CompareTag("CircleofDoom"))} background={background.transform.position.y:F2}"));
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class DecayingPlatforms : MonoBehaviour
 {
-    public bool eyeWin;
+    public bool hasWon;
     private float winCondition = 20f;
 
     private PlayerMovement playerMovementScript;
@@ -25,7 +25,7 @@ public class DecayingPlatforms : MonoBehaviour
     {
         if (transform.childCount < winCondition)
         {
-            eyeWin = true;
+            hasWon = true;
         }
     }
     IEnumerator PlatformDecayCountdownRoutine()

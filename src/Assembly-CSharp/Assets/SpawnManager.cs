@@ -36,7 +36,7 @@ public class SpawnManager : MonoBehaviour
     }
     private void SpawnCircleofDeath()
     {
-        if (playerMovementScript.gameOver == false && decayingPlatformsScript.eyeWin == false)
+        if (playerMovementScript.gameOver == false && decayingPlatformsScript.hasWon == false)
         {
             var yCord = player.transform.position.y;
             GameObject spawnedObject = Instantiate(objectToSpawn);
